@@ -28,9 +28,9 @@ public class SpawnRecordsScript : MonoBehaviour
     {
         if (maxDistanceRecord > 0)
         {
-            // Compares truncated x exactly, so a frame that skips over the record distance never
-            // spawns the marker; alreadySpawned keeps it to once per run.
-            if ( maxDistanceRecord == (int)transform.position.x && !alreadySpawned)
+            // Spawns on the first frame at or past the record distance; alreadySpawned keeps it to
+            // once per run.
+            if ( maxDistanceRecord <= (int)transform.position.x && !alreadySpawned)
             {
                 alreadySpawned = true;
 

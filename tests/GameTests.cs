@@ -95,13 +95,13 @@ public class GameTests
     }
 
     [Fact]
-    public void RecordMarkerAppearsOnceARunWithItsLabel()
+    public void RecordMarkerAppearsOnceARunWithItsLabelEvenWhereFramesStepOverTheRecord()
     {
         int markers = scene.records.children.Count;
         Do("run 6");
-        PlayerPrefs.SetInt("distance_record", 4);
+        PlayerPrefs.SetInt("distance_record", 5);
         Do("RestartButtonOnClick");
-        Assert.EndsWith("Record 4 m", Do("run 9").Split(" | sound")[0]);
+        Assert.EndsWith("Record 5 m", Do("run 9").Split(" | sound")[0]);
         Do("RestartButtonOnClick");
         Do("run 6");
         Assert.Equal(markers + 2, scene.records.children.Count);
