@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start, doing the engine's part: builds the scene, sends Awake, Start and Update, and turns each
-/// typed command into what a player's tap or the game's own code would call.
+/// The start, doing the engine's part: builds the scene, sends Awake, Start and Update, and turns typed
+/// commands into taps.
 /// </summary>
 public class Scene
 {
@@ -24,8 +24,10 @@ public class Scene
         spawner.distanceRecordPrefab.AddComponent<TextMesh>();
         spawner.parent = records;
 
-        // Each of UIManager's fields gets its own part; every part carries the image a button shows.
         manager = ui.AddComponent<UIManager>();
+        ui.AddComponent<SoundManager>();
+        ui.AddComponent<AdsManager>();
+        // Each field gets a part of its own, with the image a button shows.
         foreach (FieldInfo field in typeof(UIManager).GetFields())
         {
             GameObject part = new GameObject();
@@ -33,7 +35,7 @@ public class Scene
             field.SetValue(manager, field.FieldType == typeof(Texture) ? new Texture() : part.AddComponent(field.FieldType));
         }
 
-        // The game's movement code puts the runner back at the start.
+        // As the game's movement code does.
         EventManager.GameRestarted.Subscribe( () => runner.transform.position = new Vector3(0, 0, 0) );
         Send("Awake");
         Send("Start");
@@ -47,7 +49,7 @@ public class Scene
 
     public void Do(string command)
     {
-        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] words = command.Split(' ');
         if (words[0] == "run")
         {
             while (runner.transform.position.x < float.Parse(words[1]))
@@ -75,7 +77,7 @@ public class Scene
         return $"x={runner.transform.position.x} colour={colour.r},{colour.g},{colour.b} score={manager.textScore.text} {string.Join(" ", flags)}" +
             $" | over: {manager.gameOverTextResult.text} | pause: {manager.pauseTextResult.text}" +
             $" | records: {string.Join(", ", records.children.Select(marker => marker.GetComponent<TextMesh>().text))}" +
-            $" | sound {(manager.buttonSoundPause.GetComponent<RawImage>().texture == manager.textureSoundOn ? "on" : "off")}";
+            $" | sound {(manager.buttonSoundPause.GetComponent<RawImage>().texture == manager.textureSoundOn ? "on" : "off")} volume {AudioListener.volume}";
     }
 
     static void Main()

@@ -5,17 +5,17 @@ using System;
 /// </summary>
 public static class EventManager
 {
-    public static readonly GameEvent GameRestarted = new GameEvent();
-    public static readonly GameEvent GameOver = new GameEvent();
-    public static readonly GameEvent GamePaused = new GameEvent();
-    public static readonly GameEvent GameResumed = new GameEvent();
-    public static readonly GameEvent MainMenuOpened = new GameEvent();
-    public static readonly GameEvent SoundOn = new GameEvent();
-    public static readonly GameEvent SoundOff = new GameEvent();
-    public static readonly GameEvent AdvertisingRequested = new GameEvent();
-    public static readonly GameEvent AdvertisingLoaded = new GameEvent();
-    public static readonly GameEvent AdvertisingFailedToLoad = new GameEvent();
-    public static readonly GameEvent AdvertisingViewed = new GameEvent();
+    public static readonly GameEvent GameRestarted = new();
+    public static readonly GameEvent GameOver = new();
+    public static readonly GameEvent GamePaused = new();
+    public static readonly GameEvent GameResumed = new();
+    public static readonly GameEvent MainMenuOpened = new();
+    public static readonly GameEvent SoundOn = new();
+    public static readonly GameEvent SoundOff = new();
+    public static readonly GameEvent AdvertisingRequested = new();
+    public static readonly GameEvent AdvertisingLoaded = new();
+    public static readonly GameEvent AdvertisingFailedToLoad = new();
+    public static readonly GameEvent AdvertisingViewed = new();
 }
 
 /// <summary>

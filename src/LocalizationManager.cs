@@ -16,14 +16,10 @@ public class LocalizationManager
         foreach (string line in File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "localization.txt")))
         {
             string[] pair = line.Split('=', 2);
-            if (pair.Length == 2)
-            {
-                values[pair[0]] = pair[1];
-            }
+            values[pair[0]] = pair[1];
         }
     }
 
-    // A key the file lacks returns the key itself.
     public string GetLocalizedValue(string key)
     {
         return values.GetValueOrDefault(key, key);

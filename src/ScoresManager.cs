@@ -24,7 +24,6 @@ public class ScoresManager : MonoBehaviour
         MaxScore = Math.Max(MaxScore, GetTotalScore());
     }
 
-    // One point a unit of distance.
     public int GetTotalScore()
     {
         return Distance;

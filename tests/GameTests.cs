@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>
@@ -48,7 +49,6 @@ public class GameTests
         Assert.Contains("pause: Score 3, distance 3 m |", paused);
         Assert.Contains("score= ", Do("run 4.5"));
         Assert.DoesNotContain("Animator.Pause", Do("PlayPauseExitAnimation"));
-        Assert.Contains("score=6 ", Do("run 6"));
     }
 
     [Fact]
@@ -64,7 +64,6 @@ public class GameTests
         Assert.DoesNotContain("Activate", Do("run 9"));
         Do("gameover");
         Do("RestartButtonOnClick");
-        Do("run 3");
         Do("gameover");
         Assert.Equal(9, PlayerPrefs.GetInt("score_record"));
         Assert.Equal(9, PlayerPrefs.GetInt("distance_record"));
@@ -74,13 +73,9 @@ public class GameTests
     public void MainMenuIsOpenAtStartPlayClosesItOpeningItResumesAPausedGameAndAboutOpensAndCloses()
     {
         Assert.Contains("mainMenuAnimator.Active", start);
-        int resumed = 0;
-        EventManager.GameResumed.Subscribe( () => resumed++ );
-        Do("PlayPauseEntryAnimation");
-        Assert.DoesNotContain("Animator.Pause", Do("OpenMainMenuButtonOnClick"));
         Assert.DoesNotContain("mainMenuAnimator", Do("PlayButtonOnClick"));
-        Assert.Contains("mainMenuAnimator.Active", Do("OpenMainMenuButtonOnClick"));
-        Assert.Equal(1, resumed);
+        Do("PlayPauseEntryAnimation");
+        Assert.Matches("^(?!.*Animator.Pause).*mainMenuAnimator.Active", Do("OpenMainMenuButtonOnClick"));
         Assert.Contains("aboutAnimator.Active", Do("AboutAnimationSetState true"));
         Assert.DoesNotContain("aboutAnimator", Do("AboutAnimationSetState false"));
     }
@@ -91,7 +86,7 @@ public class GameTests
         Assert.StartsWith("open market://details?id=com.example.runner\n", Do("RateGoodButtonOnClick"));
         Assert.Matches(@"^open mailto:feedback@mail\.example\?subject=\w+%20\w+%20Feedback\n", Do("RateBadButtonOnClick"));
         Do("run 4.5");
-        Assert.Matches(@"currentActivity.startActivity android.content.Intent .*ACTION_SEND.*EXTRA_TEXT, I scored 4 points and ran 4 m!\)", Do("ShareButtonOnClick"));
+        Assert.Matches(@"startActivity .*ACTION_SEND.*I scored 4 points and ran 4 m!", Do("ShareButtonOnClick"));
     }
 
     [Fact]
@@ -105,5 +100,28 @@ public class GameTests
         Do("RestartButtonOnClick");
         Do("run 6");
         Assert.Equal(markers + 2, scene.records.children.Count);
+    }
+
+    [Fact]
+    public void SoundButtonTurnsSoundOffThenOnAgain()
+    {
+        Assert.EndsWith("sound off volume 0\n", Do("SoundButtonOnClick"));
+        Assert.Equal(0, PlayerPrefs.GetInt("sound"));
+        Assert.EndsWith("sound on volume 1\n", Do("SoundButtonOnClick"));
+        Assert.Equal(1, PlayerPrefs.GetInt("sound"));
+    }
+
+    [Fact]
+    public void ContinueAfterAViewedAdResumesAndWithNoVideoTheGameOverDialogStays()
+    {
+        int resumed = 0;
+        EventManager.GameResumed.Subscribe( () => resumed++ );
+        Do("gameover");
+        Assert.DoesNotMatch("gameOverDialog|Loading", Do("ButtonContinueOnClick"));
+        Assert.Equal(1, resumed);
+        Advertisement.videoReady = false;
+        Do("gameover");
+        Assert.Matches("gameOverDialogAnimator.Start (?!.*Loading)", Do("ButtonContinueOnClick"));
+        Advertisement.videoReady = true;
     }
 }

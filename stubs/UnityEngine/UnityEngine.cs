@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine and the Android device: only what src/ and the start call. Nothing
-// is drawn.
+// Stand-in for the Unity engine and the Android device: only what src/ and the start call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,14 +35,13 @@ public class GameObject : Object
     public Component AddComponent(Type type) => Add((Component)Activator.CreateInstance(type));
     public T AddComponent<T>() where T : Component, new() => Add(new T());
     public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-    public T GetComponentInChildren<T>() where T : Component =>
-        GetComponent<T>() ?? transform.children.Select(child => child.gameObject.GetComponentInChildren<T>()).FirstOrDefault(found => found != null);
+    public T GetComponentInChildren<T>() where T : Component => GetComponent<T>();
 
     public void SendMessage(string methodName)
     {
         foreach (Component component in components.ToList())
         {
-            component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
+            component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
         }
     }
 }
@@ -62,7 +60,8 @@ public record struct Color(float r, float g, float b, float a = 1);
 public struct Quaternion { public static Quaternion identity; }
 public class SpriteRenderer : Component { public Color color; }
 public class TextMesh : Component { public string text; }
-public class Texture : Object { }
+public class Texture { }
+public static class AudioListener { public static float volume = 1; }
 public class WWW { public static string EscapeURL(string s) => WebUtility.UrlEncode(s); }
 public static class Random { public static int Range(int min, int max) => System.Random.Shared.Next(min, max); }
 
