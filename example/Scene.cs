@@ -52,9 +52,10 @@ public class Scene
         string[] words = command.Split(' ');
         if (words[0] == "run")
         {
-            while (runner.transform.position.x < float.Parse(words[1]))
+            float end = float.Parse(words[1]);
+            while (runner.transform.position.x < end)
             {
-                runner.transform.position = new Vector3(Math.Min(runner.transform.position.x + 1.5f, float.Parse(words[1])), 0, 0);
+                runner.transform.position = new Vector3(Math.Min(runner.transform.position.x + 1.5f, end), 0, 0);
                 Send("Update");
             }
         }
