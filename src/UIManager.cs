@@ -154,14 +154,10 @@ public class UIManager : MonoBehaviour
     /// </summary>
     string GetResult()
     {
-        int maximumScore = ScoresManager.MaxScore;
-
-        var result = string.Format(
+        return string.Format(
             LocalizationManager.Instance.GetLocalizedValue("result_descr"),
-            maximumScore,
+            ScoresManager.MaxScore,
             ScoresManager.Distance);
-        
-        return result;
     }
 
     public void SoundButtonOnClick ()
