@@ -25,7 +25,7 @@ public class UIManager : MonoBehaviour
     public Text pauseTextResult;
 
     private int scoreRecord;
-    private bool highScoreToogle;
+    private bool highScoreToggle;
     private bool gamePaused;
     
     void Awake()
@@ -79,7 +79,7 @@ public class UIManager : MonoBehaviour
     {
         // Missing key reads as 0, which disables the high-score notice until a record exists.
         scoreRecord = PlayerPrefs.GetInt("score_record");
-        highScoreToogle = false;
+        highScoreToggle = false;
     }
 
     void Update ()
@@ -91,9 +91,9 @@ public class UIManager : MonoBehaviour
 
         // Fires once per run: the first frame the score passes a positive stored record, e.g.
         // record 40 triggers at score 41.
-        if (scoreRecord > 0 && scoreRecord < ScoresManager.instance.GetTotalScore() && !highScoreToogle)
+        if (scoreRecord > 0 && scoreRecord < ScoresManager.instance.GetTotalScore() && !highScoreToggle)
         {
-            highScoreToogle = true;
+            highScoreToggle = true;
             newHighScoreAnimator.SetTrigger("Activate");
         }
     }
